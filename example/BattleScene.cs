@@ -36,7 +36,7 @@ public class BattleScene
         lightObj.AddComponent<SpriteRenderer>();
         scene.light = lightObj.AddComponent<Lighter>();
         scene.light.spriteLights = new Sprite[21];
-        for (int i = 0; i < 21; i++) scene.light.spriteLights[i] = new Sprite { name = "light" + i };
+        for (int i = 0; i < 21; i++) scene.light.spriteLights[i] = new Sprite();
         scene.light.iR = scene.light.iG = scene.light.iB = scene.light.iA = 1;
         scene.light.eR = scene.light.eG = scene.light.eB = 1;
         scene.light.eA = 0.3f;

@@ -23,8 +23,6 @@ namespace UnityEngine
 
         public static Vector2 ClampMagnitude(Vector2 vector, float maxLength)
             => vector.magnitude > maxLength ? vector * (maxLength / vector.magnitude) : vector;
-
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
     }
 
     public struct Vector3
