@@ -1,6 +1,4 @@
-// The start: does Unity's part for the scripts in src/ on a 640 x 1136 screen. It builds the battle scene,
-// then reads one command a line: set NAME VALUE (a G_V_C field), press X Y, move X Y, release (the
-// pointer in screen pixels, one frame each) and wait S (frames for S seconds, then what the screen shows).
+// The start: does Unity's part for the scripts in src/ on typed commands (see README).
 using System;
 using System.Globalization;
 using System.Linq;

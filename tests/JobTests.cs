@@ -37,6 +37,16 @@ public class JobTests
         Host.Press(10, 10);
     }
 
+    // One more bomb, dropped by the character once bombs are allowed and the cooldown is over.
+    static Transform Drop(int characterId, string bomb)
+    {
+        G_V_C.characterId = characterId;
+        G_V_C.boomV++;
+        Host.Run(2);
+        DoubleTap();
+        return Live(bomb).transform;
+    }
+
     [Fact]
     public void FlyIn_RisesAndSinks_ThenThePlaneIsHeldInTheBoundary()
     {
@@ -106,20 +116,19 @@ public class JobTests
     [Fact]
     public void DoubleTap_WithABomb_SpendsIt_AndMakesTheCharacterInvulnerable()
     {
-        G_V_C.boomV = 2;
-        Host.Run(1.6f);
-        DoubleTap();
+        G_V_C.boomV = 1;
+        Assert.Equal(new Vector3(0, -5, 0), Drop(0, "boom0").position);
         Assert.Equal(1, G_V_C.boomV);
         Assert.True(scene.plane.GetComponent<CharacterStateProperty>().isWudi);
-        Assert.Equal(new Vector3(0, -5, 0), Live("boom0").transform.position);
     }
 
     [Fact]
     public void DoubleTap_CountsFrom1Point5s_OnlyUnder0Point2sApart_AndNotDuringThe2sCooldown()
     {
         G_V_C.boomV = 5;
+        Host.Run(1.4f);
         DoubleTap();
-        Host.Run(1.6f);
+        Host.Run(0.3f);
         Host.Press(10, 10);
         Host.Run(0.2f);
         Host.Press(10, 10);
@@ -216,10 +225,7 @@ public class JobTests
     [Fact]
     public void Projectile_FliesUp_At5PercentInsideAnEnemy_AndIsRemovedAfterTimeLimit()
     {
-        G_V_C.boomV = 1;
-        Host.Run(1.6f);
-        DoubleTap();
-        var bomb = Live("boom0").transform;
+        var bomb = Drop(0, "boom0");
         Host.Run(0.5f);
         Assert.Equal(-2, bomb.position.y, 4);
         Host.Run(1);
@@ -234,40 +240,27 @@ public class JobTests
     public void Projectile_LevelAddsToSpeed_AccelerationStopsAtSpeedMax_ArcsTurnByRotationV()
     {
         G_V_C.equiment1Lv = 2;
-        G_V_C.characterId = 19;
-        G_V_C.boomV = 3;
-        Host.Run(1.6f);
-        DoubleTap();
-        var fast = Live("boom6").transform;
+        var fast = Drop(19, "boom6");
         float y = fast.position.y;
         Host.Step();
         Assert.Equal((2 + 3 + 0.2) * 0.02, fast.position.y - y, 4);
         Host.Run(0.9f);
         Assert.Equal(12, fast.GetComponent<MoveUp>().speed);
 
-        G_V_C.characterId = 15;
-        Host.Run(2);
-        DoubleTap();
-        var arc = Live("boom1").transform;
+        var arc = Drop(15, "boom1");
         Host.Run(0.5f);
         Assert.Equal(System.Math.Sin(15 * System.Math.PI / 360), arc.rotation.z, 3);
         Assert.True(arc.position.x < 0);
 
-        G_V_C.characterId = 20;
-        Host.Run(2);
-        DoubleTap();
+        var randomArc = Drop(20, "boom4").GetComponent<MoveUp>();
         Host.Step();
-        Assert.InRange(Live("boom4").GetComponent<MoveUp>().rotationV, -60, -30);
+        Assert.InRange(randomArc.rotationV, -60, -30);
     }
 
     [Fact]
     public void DriftingProjectile_DriftsLeftLosing10PercentAFrame_ShowsRotateObj_AndIsRemovedAfterTimeLimit()
     {
-        G_V_C.characterId = 16;
-        G_V_C.boomV = 1;
-        Host.Run(1.6f);
-        DoubleTap();
-        var bomb = Live("boom2");
+        var bomb = Drop(16, "boom2").gameObject;
         var start = bomb.transform.position;
         Host.Step();
         Assert.Equal(start.x - 18 * 0.02, bomb.transform.position.x, 4);
@@ -282,12 +275,8 @@ public class JobTests
     [Fact]
     public void DriftingProjectile_WithIsFangDriftsRight_AndLevelSetsTheSpeed()
     {
-        G_V_C.characterId = 18;
         G_V_C.equiment1Lv = 2;
-        G_V_C.boomV = 1;
-        Host.Run(1.6f);
-        DoubleTap();
-        var bomb = Live("boom5").transform;
+        var bomb = Drop(18, "boom5");
         var start = bomb.position;
         Host.Step();
         Assert.Equal(start.x + 18 * 0.02, bomb.position.x, 4);
@@ -297,10 +286,7 @@ public class JobTests
     [Fact]
     public void Shield_StaysLeftOfTheCharacter_AndGoesWithIt()
     {
-        G_V_C.characterId = 16;
-        G_V_C.boomV = 1;
-        Host.Run(1.6f);
-        DoubleTap();
+        Drop(16, "boom2");
         Host.Release();
         scene.plane.transform.position = new Vector3(1, -2, 0);
         Host.Step();
@@ -315,20 +301,14 @@ public class JobTests
     [Fact]
     public void Rammer_IsRemoved0Point5sAfterTouchingAnEnemy_ElseAfterKeeptime()
     {
-        G_V_C.characterId = 17;
-        G_V_C.boomV = 2;
-        Host.Run(1.6f);
-        DoubleTap();
-        var rammer = Live("boom3");
+        var rammer = Drop(17, "boom3").gameObject;
         Host.Run(1);
         Assert.True(rammer);
         Host.Run(0.2f);
         Assert.False(rammer);
 
         Object.Destroy(Live("enemy"));
-        Host.Run(2);
-        DoubleTap();
-        rammer = Live("boom3");
+        rammer = Drop(17, "boom3").gameObject;
         Host.Run(2.9f);
         Assert.True(rammer);
         Host.Run(0.2f);
