@@ -108,6 +108,7 @@ public class JoyStick : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDrag
             StopCoroutine(coroutine);
             coroutine = null;
         }
+        childRectTrans.DOKill(); // a new drag stops the knob's way home
     }
 
     public void OnDrag(PointerEventData eventData)

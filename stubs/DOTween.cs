@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening, not served by NuGet): DOAnchorPos and OnUpdate only. Host.cs steps
+// Stand-in for DOTween (DG.Tweening, not served by NuGet): DOAnchorPos, OnUpdate and DOKill only. Host.cs steps
 // the tweens once a frame.
 using UnityEngine;
 
@@ -38,5 +38,8 @@ namespace DG.Tweening
             Host.tweens.Add(tween);
             return tween;
         }
+
+        // Stops the target's tweens where they stand; returns how many.
+        public static int DOKill(this Component target) => Host.tweens.RemoveAll(t => t.target == target);
     }
 }

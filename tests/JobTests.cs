@@ -111,6 +111,11 @@ public class JobTests
         Assert.Equal(0, JoyStick.gvc_v);
         Host.Move(300, 360);
         Assert.Equal(-0.5, JoyStick.gvc_v, 4);
+        Host.Release();
+        Host.Press(300, 400);
+        Host.Move(300, 360);
+        Host.Run(0.2f);
+        Assert.Equal(-0.5, JoyStick.gvc_v, 4);
     }
 
     [Fact]
