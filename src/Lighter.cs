@@ -113,8 +113,7 @@ public class Lighter : MonoBehaviour {
             // i counts elapsed periods of 1/fcp s. With fcp 10 the colour flips every 0.1 s, a
             // full blink every 0.2 s.
             int i = (int)(timer / (1f / fcp));
-            int imod = i % 2;
-            if (imod == 0)
+            if (i % 2 == 0)
             {
                 rcolor.color = new Color(iR, iG, iB, iA);
             }
